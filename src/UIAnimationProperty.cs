@@ -1,0 +1,8 @@
+public enum UIAnimationProperty
+{
+	Position,
+	Scale,
+	EulerAngles,
+	Alpha,
+	Color
+}

@@ -1,0 +1,5 @@
+public enum UIPrecision
+{
+	Percentage,
+	Pixel
+}

@@ -1,0 +1,5 @@
+public enum UISliderLayout
+{
+	Horizontal = 0,
+	Vertical = 1
+}

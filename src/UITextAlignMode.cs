@@ -1,0 +1,6 @@
+public enum UITextAlignMode
+{
+	Left = 0,
+	Center = 1,
+	Right = 2
+}

@@ -1,0 +1,6 @@
+public enum UITextLineWrapMode
+{
+	None,
+	AlwaysHyphenate,
+	MinimumLength
+}

@@ -1,0 +1,6 @@
+public enum UITextVerticalAlignMode
+{
+	Top,
+	Middle,
+	Bottom
+}

@@ -1,0 +1,6 @@
+public enum UIxAnchor
+{
+	Left,
+	Right,
+	Center
+}

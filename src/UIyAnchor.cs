@@ -1,0 +1,6 @@
+public enum UIyAnchor
+{
+	Top,
+	Bottom,
+	Center
+}
