@@ -7,16 +7,14 @@ enum AdType
 	AdTypeBanner,
 }
 
-public class Ads : MonoBehaviour 
+public partial class Ads : MonoBehaviour 
 {
-    public static Ads instance { get; private set; }
 	private GoogleMobileAdBanner testBanner = null;
 	private AdType delayedAdType = AdType.AdTypeNone;
 	private bool showBanner = false;
 	
 	void Start () 
     {
-        instance = this;
 		#if UNITY_ANDROID
 		DontDestroyOnLoad(this.gameObject);
         string packageName = ConfigBase.instance.packageName;
@@ -80,15 +78,4 @@ public class Ads : MonoBehaviour
 	{
 		InitializeBanner();	
 	}
-
-    public void hideBanner(bool iGotTrueAdsIdsAlready)
-    {
-        Debug.Log("Hide banner");
-        showBanner = false;
-        if(testBanner != null)
-        {
-            testBanner.Hide();
-            testBanner = null;   
-        }
-    }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Ads
+public partial class Ads : MonoBehaviour
 {
 	private static Ads _instance;
 	private ConfigBase config;
@@ -51,13 +51,27 @@ public class Ads
 	
 	public void hideBanner(bool hideBanner)
 	{
-		if (!adsShown)
-		{
-			return;
-		}
 		if (!shouldShowAds)
 		{
 			hideBanner = true;
 		}
+		// Nothing else creates the banner: a call that keeps it (false) creates it where ads show.
+		if (!hideBanner)
+		{
+			createBanner();
+			return;
+		}
+		if (!adsShown)
+		{
+			return;
+		}
+		Debug.Log("Hide banner");
+		showBanner = false;
+		if(testBanner != null)
+		{
+			testBanner.Hide();
+			testBanner = null;   
+		}
+		adsShown = false;
 	}
 }

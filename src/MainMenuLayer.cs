@@ -9,6 +9,68 @@ public class MainMenuLayer : LayerBase {
 	private UISprite exclamationBadge;
 	private UISprite tournamentExclamationBadge;
 	
+	/// <summary>
+	/// Mode buttons in a row across the middle, small buttons along the top, promo icons along the
+	/// bottom from the right. Sprite names are placeholders.
+	/// </summary>
+	public void Init(UIToolkit sprites, UIToolkit sprites2, UIToolkit fonts, UIToolkit adToolkit) {
+		this.sprites2 = sprites2;
+		float margin = 10 * UI.scaleFactor;
+		
+		UIButton arcadeButton = UIZoomButton.create(sprites, "arcade-button.png", "arcade-button.png", 0, 0);
+		arcadeButton.onTouchUpInside += onArcadeButtonTouched;
+		UIButton leagueButton = UIZoomButton.create(sprites, "league-button.png", "league-button.png", 0, 0);
+		leagueButton.onTouchUpInside += onLeagueButtonTouched;
+		UIButton tournamentButton = UIZoomButton.create(sprites, "tournament-button.png", "tournament-button.png", 0, 0);
+		tournamentButton.onTouchUpInside += onTournamentButtonTouched;
+		UIButton[] modeButtons = { arcadeButton, leagueButton, tournamentButton };
+		float x = (Screen.width - (arcadeButton.width + leagueButton.width + tournamentButton.width + 2 * margin)) / 2;
+		foreach (UIButton button in modeButtons) {
+			button.pixelsFromTopLeft((int)((Screen.height - button.height) / 2 / UI.scaleFactor), (int)(x / UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Left);
+			x += button.width + margin;
+			addChild(button);
+		}
+		
+		UIButton rateButton = UIZoomButton.create(sprites, "rate-button-menu.png", "rate-button-menu.png", 0, 0);
+		rateButton.onTouchUpInside += onRateButtonTouched;
+		UIButton likeButton = UIZoomButton.create(sprites, "like-button.png", "like-button.png", 0, 0);
+		likeButton.onTouchUpInside += onLikeButtonTouched;
+		UIButton gameCenterButton = UIZoomButton.create(sprites, "leaderboard-button.png", "leaderboard-button.png", 0, 0);
+		gameCenterButton.onTouchUpInside += onGameCenterButtonTouched;
+		UIButton restoreButton = UIZoomButton.create(sprites, "restore-button.png", "restore-button.png", 0, 0);
+		restoreButton.onTouchUpInside += onRestorePurchaseButtonTouched;
+		UIButton upgradeButton = UIZoomButton.create(sprites, "upgrade-pro-button.png", "upgrade-pro-button.png", 0, 0);
+		upgradeButton.onTouchUpInside += onUpgradeToProButtonTouched;
+		UIButton[] smallButtons = { rateButton, likeButton, gameCenterButton, restoreButton, upgradeButton };
+		x = margin;
+		foreach (UIButton button in smallButtons) {
+			button.pixelsFromTopLeft((int)(margin / UI.scaleFactor), (int)(x / UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Left);
+			x += button.width + margin;
+			addChild(button);
+		}
+		
+		// Button positions are their centres, so the hand and the reward start at the centre of
+		// their button and hang down to the right.
+		tutorialHand = sprites.addSprite("tutorial-hand.png", 0, 0);
+		tutorialHand.pixelsFromTopLeft((int)(-arcadeButton.position.y / UI.scaleFactor), (int)(arcadeButton.position.x / UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Left);
+		// Hidden until showTutorial(true).
+		tutorialHand.color = new Color(1f, 1f, 1f, 0f);
+		likeReward = sprites.addSprite("like-reward.png", 0, 0);
+		likeReward.pixelsFromTopLeft((int)(-likeButton.position.y / UI.scaleFactor), (int)(likeButton.position.x / UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Left);
+		
+		exclamationBadge = CreateExclamationBadgeOn(leagueButton);
+		tournamentExclamationBadge = CreateExclamationBadgeOn(tournamentButton);
+		addChild(tutorialHand, likeReward, exclamationBadge, tournamentExclamationBadge);
+		
+		float commercialSize = 100 * UI.scaleFactor;
+		float heightForCommercial = 80 * UI.scaleFactor;
+		float rightCommercialX = Screen.width - margin;
+		foreach (ConfigBase.PromoListItem promo in ConfigBase.instance.promoList) {
+			createPromoButton(adToolkit, promo, heightForCommercial, commercialSize, rightCommercialX);
+			rightCommercialX -= commercialSize * Mathf.Min(heightForCommercial / commercialSize, 1f) + margin;
+		}
+	}
+	
 	public void showLeagueExclamationBadge(bool show) {
 		if (exclamationBadge == null) // we are not sure league is conected to Game Center
 			return;
@@ -137,6 +199,10 @@ public class MainMenuLayer : LayerBase {
 	
 	private void onLikeButtonTouched(UIButton sender) {
 		onLike();
+	}
+	
+	private void onRateButtonTouched(UIButton sender) {
+		onRate();
 	}
 	
 	private void onRestorePurchaseButtonTouched(UIButton sender) {

@@ -427,7 +427,7 @@ public class MatchController : MonoBehaviour
 			var label = isPlayerWinner ? ui.youWinLabel : ui.youLoseLabel;
 			ui.showMessage(label, () => {
 				OnGameWon();
-				if (isPlayerWinner && InitParameters.difficulty == PlayerInventory.Item.AISkillEasy && ConfigBase.instance.useGiftiz) {
+				if (isPlayerWinner && InitParameters.difficulty == PlayerInventory.Item.EasyModeItem && ConfigBase.instance.useGiftiz) {
 				}
 			});
 

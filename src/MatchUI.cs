@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// Match overlay: score labels under each flag, pause menu, serve tutorial, rate prompt, result
-/// banners and the end-of-match dialog. onPause is raised both when the game should pause and when
+/// banners and the end-of-match dialog. onPause is raised when the game should pause, onResume when
 /// it should resume.
 /// </summary>
 public class MatchUI : MonoBehaviour {
@@ -45,7 +45,8 @@ public class MatchUI : MonoBehaviour {
 	private float distanceFromBall = 0.5f;
 
 	public event OnCompleteDelegate onPause;
-	public event OnCompleteDelegate onComplete;
+	public event OnCompleteDelegate onRateComplete;
+	public event OnCompleteDelegate onResume;
 	
 	/// <summary>
 	/// Restarts from zero on every call, so a second call replaces any running fill.
@@ -141,7 +142,7 @@ public class MatchUI : MonoBehaviour {
 		resumeButton.onTouchUpInside += delegate(UIButton a) {
 			hidePauseMenu();
 		};
-		if (MatchController.InitParameters.gameMode == GameMode.Single)
+		if (MatchController.InitParameters.gameMode == MatchController.GameMode.GameModeArcade)
 		{
 			UIButton restartButton = UIZoomButton.create(sprites2Toolkit, "restart-button.png", "restart-button.png", 0, 0);
 			// Sits left of the centered resume button. Example: both 80 wide at scaleFactor 1
@@ -163,7 +164,7 @@ public class MatchUI : MonoBehaviour {
 		exitButton.onTouchUpInside += delegate(UIButton a) {
 			// Single-player exits at once. Other modes confirm through the yes/no dialog, which
 			// loads the menu only on yes.
-			if (MatchController.InitParameters.gameMode == GameMode.Single)
+			if (MatchController.InitParameters.gameMode == MatchController.GameMode.GameModeArcade)
 			{
 				Application.LoadLevel("MenuScene");
 			}
@@ -198,12 +199,12 @@ public class MatchUI : MonoBehaviour {
 
 		rateLayer = new RateAppLayer();
 		rateLayer.Init(fontsToolkit, spritesToolkit);
-		// This onPause pairs with the one raised in showRateLayer. Declining leaves
+		// This onResume pairs with the onPause raised in showRateLayer. Declining leaves
 		// rateShownAndAccepted false, so the prompt can appear again.
 		rateLayer.onDialogDone+= delegate(bool success) {
-			onPause();
+			onResume();
 			rateLayer.hidden = true;
-			onComplete();
+			onRateComplete();
 			if (success)
 			{
 				rateShownAndAccepted = true;
@@ -217,13 +218,13 @@ public class MatchUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// With rating disabled or already accepted, onComplete fires at once. Otherwise it fires only
+	/// With rating disabled or already accepted, onRateComplete fires at once. Otherwise it fires only
 	/// when the rate dialog closes. Both events need a subscriber, or invoking them throws.
 	/// </summary>
 	public void showRateLayer() {
 		if (!ConfigBase.instance.canUseRate || rateShownAndAccepted)
 		{
-			onComplete();
+			onRateComplete();
 		}
 		else
 		{
@@ -401,7 +402,7 @@ public class MatchUI : MonoBehaviour {
 	private void hidePauseMenu()
 	{
 		pauseMenu.hidden = true;
-		onPause();
+		onResume();
 	}
 
 	public void showScore(int player1Score, int player2Score)

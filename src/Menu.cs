@@ -59,6 +59,7 @@ public class Menu : MonoBehaviour
 	
 	void Start () 
     {
+		InAppShop.instance.start();
 		sprites = GameObject.Find("UIToolkit-Sprites").GetComponent<UIToolkit>();
 		sprites2 = GameObject.Find("UIToolkit-Sprites2").GetComponent<UIToolkit>();
 		fonts = GameObject.Find("UIToolkit-Fonts").GetComponent<UIToolkit>();

@@ -523,7 +523,7 @@ public class PlayerPaddleController : PlayerBase {
         KickBallFromMovement();
     }
     void OnTriggerEnter(Collider colider) {
-        if(GetComponent<Collider>().name != "Ball") {
+        if(colider.gameObject.name != "Ball") {
             return;
         }
         ColideWithBall();

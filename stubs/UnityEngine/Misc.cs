@@ -1,0 +1,122 @@
+// Stand-in for Unity's Renderer, Material, Camera, AudioSource, AudioClip, AndroidJavaObject and
+// AndroidJavaClass. Nothing is drawn or played; there is no Android here.
+using System;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		public Color color = Color.white;
+	}
+
+	/// <summary>
+	/// Drawn as a unit cube scaled by its transform: bounds centre = position, size = localScale.
+	/// </summary>
+	public class Renderer : Component
+	{
+		private Material ownMaterial;
+
+		public bool enabled = true;
+
+		public Material material
+		{
+			get { return ownMaterial ?? (ownMaterial = new Material()); }
+			set { ownMaterial = value; }
+		}
+
+		public Bounds bounds
+		{
+			get { return new Bounds(transform.position, transform.localScale); }
+		}
+	}
+
+	/// <summary>
+	/// A perspective camera at its transform, looking along transform.forward.
+	/// </summary>
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+
+		public float aspect
+		{
+			get { return Screen.width / (float)Screen.height; }
+		}
+
+		/// <summary>
+		/// The enabled camera on "Main Camera", else the first enabled camera.
+		/// </summary>
+		public static Camera main
+		{
+			get
+			{
+				Camera first = null;
+				foreach (Camera c in Engine.Live<Camera>())
+				{
+					if (c.enabled && c.gameObject.name == "Main Camera")
+					{
+						return c;
+					}
+					if (c.enabled && first == null)
+					{
+						first = c;
+					}
+				}
+				return first;
+			}
+		}
+
+		/// <summary>
+		/// position: screen pixels from the bottom left. The ray starts at the camera.
+		/// </summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float x = (position.x / Screen.width * 2f - 1f) * tan * aspect;
+			float y = (position.y / Screen.height * 2f - 1f) * tan;
+			return new Ray(transform.position, transform.forward + transform.right * x + transform.up * y);
+		}
+	}
+
+	public class AudioClip : Object
+	{
+	}
+
+	/// <summary>
+	/// Silent.
+	/// </summary>
+	public class AudioSource : Behaviour
+	{
+		public float volume = 1f;
+		public float pitch = 1f;
+
+		public void PlayOneShot(AudioClip clip)
+		{
+		}
+	}
+
+	/// <summary>
+	/// No Java here: calls do nothing.
+	/// </summary>
+	public class AndroidJavaObject
+	{
+		public AndroidJavaObject(string className, params object[] args)
+		{
+		}
+
+		public void Call(string methodName, params object[] args)
+		{
+		}
+
+		public T GetStatic<T>(string fieldName)
+		{
+			return default(T);
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className)
+		{
+		}
+	}
+}
