@@ -166,6 +166,7 @@ public class MatchUI : MonoBehaviour {
 			// loads the menu only on yes.
 			if (MatchController.InitParameters.gameMode == MatchController.GameMode.GameModeArcade)
 			{
+				hidePauseMenu();
 				Application.LoadLevel("MenuScene");
 			}
 			else
