@@ -84,7 +84,6 @@ public class UIObject : IPositionable
 	/// </summary>
 	public UIObject parentUIObject
 	{
-		get { return _parent; }
 		set
 		{
 			Vector3 p = position;

@@ -31,6 +31,6 @@ public class UIText
 
 	public UITextInstance addTextInstance(string text, float xPos, float yPos, float scale, int depth, Color color, UITextAlignMode alignMode, UITextVerticalAlignMode verticalAlignMode)
 	{
-		return new UITextInstance(this, text, xPos, yPos, scale, depth, color, alignMode, verticalAlignMode);
+		return new UITextInstance(this, text, xPos, yPos, scale, depth, color, alignMode);
 	}
 }

@@ -9,16 +9,14 @@ public class UITextInstance : UIObject
 	UIText font;
 	string _text;
 	public UITextAlignMode alignMode;
-	public UITextVerticalAlignMode verticalAlignMode;
 
-	internal UITextInstance(UIText font, string text, float xPos, float yPos, float scale, int depth, Color color, UITextAlignMode alignMode, UITextVerticalAlignMode verticalAlignMode)
+	internal UITextInstance(UIText font, string text, float xPos, float yPos, float scale, int depth, Color color, UITextAlignMode alignMode)
 	{
 		this.font = font;
 		manager = font.manager;
 		this.depth = depth;
 		this.color = color;
 		this.alignMode = alignMode;
-		this.verticalAlignMode = verticalAlignMode;
 		localScale = new Vector3(scale, scale, 1);
 		localPosition = new Vector3(xPos, -yPos, 0);
 		this.text = text;

@@ -73,8 +73,6 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Input.NextFrame();
-			Time.unscaledDeltaTime = deltaTime;
-			Time.realtimeSinceStartup += deltaTime;
 			float scaled = deltaTime * Time.timeScale;
 			double frameTime = now + scaled;
 			Time.time = (float)frameTime;
@@ -170,7 +168,7 @@ namespace UnityEngine
 			quitRequested = false;
 			loading = false;
 			now = fixedNow = 0;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+			Time.time = Time.deltaTime = 0f;
 			Time.frameCount = 0;
 			Time.timeScale = 1f;
 			Physics.touching.Clear();
@@ -324,7 +322,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
-				if (!b.destroyed && b.awoken && !b.started && b.enabled)
+				if (!b.destroyed && b.awoken && !b.started)
 				{
 					b.started = true;
 					Send(b, "Start", null);
@@ -334,7 +332,7 @@ namespace UnityEngine
 
 		private static List<MonoBehaviour> Running()
 		{
-			return behaviours.FindAll(b => b.started && b.enabled);
+			return behaviours.FindAll(b => b.started);
 		}
 
 		/// <summary>

@@ -8,22 +8,17 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
@@ -31,7 +26,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static Vector3 nextMouse;
-		private static bool nextMouseSet, nextHeld, nextDown, nextUp, held, down, up;
+		private static bool nextMouseSet, nextHeld, nextDown, held, down;
 		private static bool tapPending, tapEnding;
 		private static Vector2 tapPosition, tapEndPosition;
 		private static List<KeyCode> nextKeys = new List<KeyCode>();
@@ -40,16 +35,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 
 		public static Touch[] touches { get; private set; } = new Touch[0];
-
-		public static int touchCount
-		{
-			get { return touches.Length; }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			return touches[index];
-		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
@@ -61,11 +46,6 @@ namespace UnityEngine
 			return button == 0 && held;
 		}
 
-		public static bool GetMouseButtonUp(int button)
-		{
-			return button == 0 && up;
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return keys.Contains(key);
@@ -73,14 +53,13 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Not Unity's: moves the pointer; pressing (held false to true) makes GetMouseButtonDown(0)
-		/// true for the next frame, releasing makes GetMouseButtonUp(0) true.
+		/// true for the next frame.
 		/// </summary>
 		public static void SetMouse(Vector3 position, bool held)
 		{
 			nextMouse = position;
 			nextMouseSet = true;
 			nextDown |= held && !nextHeld;
-			nextUp |= !held && nextHeld;
 			nextHeld = held;
 		}
 
@@ -109,8 +88,7 @@ namespace UnityEngine
 			}
 			held = nextHeld;
 			down = nextDown;
-			up = nextUp;
-			nextMouseSet = nextDown = nextUp = false;
+			nextMouseSet = nextDown = false;
 			keys = nextKeys;
 			nextKeys = new List<KeyCode>();
 			if (tapEnding)
@@ -133,7 +111,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			nextMouseSet = nextHeld = nextDown = nextUp = held = down = up = tapPending = tapEnding = false;
+			nextMouseSet = nextHeld = nextDown = held = down = tapPending = tapEnding = false;
 			nextKeys.Clear();
 			keys.Clear();
 			touches = new Touch[0];
@@ -155,18 +133,16 @@ namespace UnityEngine
 		/// Scaled seconds of this frame; during FixedUpdate it is fixedDeltaTime.
 		/// </summary>
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
-		public static float realtimeSinceStartup { get; internal set; }
 	}
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 960;
-		public static int height { get; set; } = 640;
+		public static int width { get; } = 960;
+		public static int height { get; } = 640;
 	}
 
 	public enum RuntimePlatform

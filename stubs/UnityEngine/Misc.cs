@@ -21,7 +21,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return ownMaterial ?? (ownMaterial = new Material()); }
-			set { ownMaterial = value; }
 		}
 
 		public Bounds bounds
@@ -43,7 +42,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The enabled camera on "Main Camera", else the first enabled camera.
+		/// The camera on "Main Camera", else the first camera.
 		/// </summary>
 		public static Camera main
 		{
@@ -52,11 +51,11 @@ namespace UnityEngine
 				Camera first = null;
 				foreach (Camera c in Engine.Live<Camera>())
 				{
-					if (c.enabled && c.gameObject.name == "Main Camera")
+					if (c.gameObject.name == "Main Camera")
 					{
 						return c;
 					}
-					if (c.enabled && first == null)
+					if (first == null)
 					{
 						first = c;
 					}

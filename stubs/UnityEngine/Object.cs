@@ -11,19 +11,10 @@ namespace UnityEngine
 		internal bool destroyed;
 		private string objectName;
 
-		public Object()
-		{
-		}
-
-		public virtual string name
+		public string name
 		{
 			get { return objectName; }
 			set { objectName = value; }
-		}
-
-		public static void Destroy(Object obj)
-		{
-			Engine.Destroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -68,10 +59,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal bool dontDestroyOnLoad;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -82,11 +69,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
 
 		public T AddComponent<T>() where T : Component
 		{
@@ -136,12 +118,6 @@ namespace UnityEngine
 			get { return gameObject.transform; }
 		}
 
-		public override string name
-		{
-			get { return ReferenceEquals(gameObject, null) ? null : gameObject.name; }
-			set { gameObject.name = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
@@ -150,13 +126,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		private bool isEnabled = true;
-
-		public bool enabled
-		{
-			get { return isEnabled; }
-			set { isEnabled = value; }
-		}
 	}
 
 	/// <summary>

@@ -8,10 +8,8 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force = 0,
 		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
+		Impulse = 1
 	}
 
 	public static class Physics
@@ -91,7 +89,7 @@ namespace UnityEngine
 					}
 					if (isNew)
 					{
-						collisions.Add(new Collision(sphere.gameObject, sphere, box, relative));
+						collisions.Add(new Collision(sphere.gameObject, box.gameObject, relative));
 					}
 				}
 			}
@@ -104,7 +102,7 @@ namespace UnityEngine
 			foreach (Collision c in collisions)
 			{
 				Engine.SendToObject(c.self, "OnCollisionEnter", c);
-				Engine.SendToObject(c.gameObject, "OnCollisionEnter", new Collision(c.gameObject, c.collider, c.own, c.relativeVelocity));
+				Engine.SendToObject(c.gameObject, "OnCollisionEnter", new Collision(c.gameObject, c.self, c.relativeVelocity));
 			}
 		}
 
@@ -151,21 +149,18 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		internal Vector3 acceleration;
 		internal Vector3 impulse;
 
 		/// <summary>
-		/// Takes effect in the next fixed step.
+		/// Takes effect in the next fixed step; the mass is 1.
 		/// </summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			switch (mode)
 			{
-			case ForceMode.Force: acceleration += force / mass; break;
 			case ForceMode.Acceleration: acceleration += force; break;
-			case ForceMode.Impulse: impulse += force / mass; break;
-			default: impulse += force; break;
+			case ForceMode.Impulse: impulse += force; break;
 			}
 		}
 	}
@@ -196,7 +191,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Against the collider's axis-aligned bounds; a ray starting inside hits at distance 0.
+		/// Against the collider's axis-aligned bounds; a ray starting inside hits. hitInfo stays empty.
 		/// </summary>
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
@@ -222,26 +217,21 @@ namespace UnityEngine
 					return false;
 				}
 			}
-			hitInfo.collider = this;
-			hitInfo.distance = near;
-			hitInfo.point = ray.GetPoint(near);
 			return true;
 		}
 	}
 
 	/// <summary>
-	/// A box of size (default 1) scaled by its transform's localScale, centred on its position.
+	/// A unit box scaled by its transform's localScale, centred on its position.
 	/// </summary>
 	public class BoxCollider : Collider
 	{
-		public Vector3 size = Vector3.one;
-
 		public override Bounds bounds
 		{
 			get
 			{
 				Vector3 s = transform.localScale;
-				return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+				return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
 			}
 		}
 	}
@@ -269,32 +259,25 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// What an object is told about a contact: the other object and collider, and the relative
-	/// velocity before the bounce.
+	/// What an object is told about a contact: the other object and the relative velocity before
+	/// the bounce.
 	/// </summary>
 	public class Collision
 	{
 		internal GameObject self;
-		internal Collider own;
 
-		internal Collision(GameObject self, Collider own, Collider other, Vector3 relativeVelocity)
+		internal Collision(GameObject self, GameObject other, Vector3 relativeVelocity)
 		{
 			this.self = self;
-			this.own = own;
-			collider = other;
-			gameObject = other.gameObject;
+			gameObject = other;
 			this.relativeVelocity = relativeVelocity;
 		}
 
 		public GameObject gameObject { get; private set; }
-		public Collider collider { get; private set; }
 		public Vector3 relativeVelocity { get; private set; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
-		public float distance;
-		public Collider collider;
 	}
 }
