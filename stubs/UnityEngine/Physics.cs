@@ -36,6 +36,11 @@ namespace UnityEngine
 					rb.velocity += (rb.acceleration + (rb.useGravity ? gravity : Vector3.zero)) * dt + rb.impulse;
 					rb.transform.position += rb.velocity * dt;
 				}
+				else
+				{
+					// A kinematic body is moved only through its transform and carries no velocity.
+					rb.velocity = rb.angularVelocity = Vector3.zero;
+				}
 				rb.acceleration = rb.impulse = Vector3.zero;
 			}
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
