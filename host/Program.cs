@@ -87,6 +87,23 @@ public static class Program
 			{
 				Console.WriteLine(v.kind + " " + v.name.Replace('\n', ' ') + " " + (int)v.rect.x + " " + (int)v.rect.y + " " + (int)v.rect.width + " " + (int)v.rect.height);
 			}
+			// What Unity would draw: each enabled renderer through the main camera, then the camera
+			// (the tournament scene has none).
+			Camera camera = Camera.main;
+			if (camera == null)
+			{
+				break;
+			}
+			foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>())
+			{
+				if (r.enabled)
+				{
+					Vector3 p = camera.WorldToScreenPoint(r.transform.position);
+					Console.WriteLine("object " + r.gameObject.name + " " + (int)p.x + " " + (int)(Screen.height - p.y));
+				}
+			}
+			Vector3 c = camera.transform.position;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "camera {0:0.##} {1:0.##} {2:0.##}", c.x, c.y, c.z));
 			break;
 		case "quit":
 			return false;

@@ -67,12 +67,14 @@ public static class Scenes
 		GameObject paddle = Make("Paddle", new Vector3(0, PaddleY, -TableScale.z * 0.5f - 2), new Vector3(2.5f, 2.5f, 0.5f));
 		paddle.AddComponent<Rigidbody>().isKinematic = true;
 		paddle.AddComponent<BoxCollider>().isTrigger = true;
+		paddle.AddComponent<Renderer>();
 		paddle.AddComponent<PlayerPaddleController>();
 
 		// Faces the player: its forward points to -z.
 		GameObject aiPaddle = Make("AIPaddle", new Vector3(0, 5.67f, TableScale.z * 0.5f), new Vector3(2.5f, 2.5f, 0.5f));
 		aiPaddle.transform.eulerAngles = new Vector3(0, 180, 0);
 		aiPaddle.AddComponent<BoxCollider>().isTrigger = true;
+		aiPaddle.AddComponent<Renderer>();
 		aiPaddle.AddComponent<AIPlayerController>();
 
 		GameObject marker = Make("Marker", Vector3.zero, new Vector3(0.6f, 0.05f, 0.6f));

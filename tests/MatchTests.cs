@@ -54,6 +54,7 @@ public class MatchTests
 		Assert.Equal(1, m.score.player2Score);
 		Assert.True(Play.Shows("1") && Play.Shows("0"));
 		Assert.Contains("text 1 ", Play.Said());
+		Assert.Contains("object Ball ", Play.Said());
 		// The ball held for the next serve is at rest, so the same swipe serves it onto the AI's side.
 		Assert.Same(m.player1, m.playerThatServesInCurrentPoint);
 		Play.Do("mouse 480 475", "wait 1", "mouse 480 440", "mouse 480 388", "release", "wait 1");

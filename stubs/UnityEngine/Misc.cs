@@ -74,6 +74,19 @@ namespace UnityEngine
 			float y = (position.y / Screen.height * 2f - 1f) * tan;
 			return new Ray(transform.position, transform.forward + transform.right * x + transform.up * y);
 		}
+
+		/// <summary>
+		/// The inverse of ScreenPointToRay: screen pixels from the bottom left; z is the depth along forward.
+		/// </summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			Vector3 d = position - transform.position;
+			float z = Vector3.Dot(d, transform.forward);
+			float x = Vector3.Dot(d, transform.right) / z / (tan * aspect);
+			float y = Vector3.Dot(d, transform.up) / z / tan;
+			return new Vector3((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, z);
+		}
 	}
 
 	public class AudioClip : Object

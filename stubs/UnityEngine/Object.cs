@@ -27,6 +27,11 @@ namespace UnityEngine
 		}
 
 		// As in Unity, a destroyed object compares equal to null.
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Engine.Live<T>().ToArray();
+		}
+
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = ReferenceEquals(a, null) || a.destroyed;
