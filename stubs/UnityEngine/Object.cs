@@ -26,12 +26,12 @@ namespace UnityEngine
 			}
 		}
 
-		// As in Unity, a destroyed object compares equal to null.
 		public static T[] FindObjectsOfType<T>() where T : Component
 		{
 			return Engine.Live<T>().ToArray();
 		}
 
+		// As in Unity, a destroyed object compares equal to null.
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = ReferenceEquals(a, null) || a.destroyed;
