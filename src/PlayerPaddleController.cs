@@ -247,7 +247,7 @@ public class PlayerPaddleController : PlayerBase {
         float targetZ = (speed.z / speedRange.max.z) * targetArea.size.y + targetArea.position.y;
         Vector3 direction = speed.normalized;
         if(Mathf.Abs(mouseSpeed.normalized.x) < Mathf.Abs(direction.x)) {
-			if(mouseSpeed.normalized.x < 0.05f) {
+			if(Mathf.Abs(mouseSpeed.normalized.x) < 0.05f) {
             	direction.x = 0;
 			}
         }

@@ -63,6 +63,15 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void ASwipeToTheLeftAimsLeftAsOneToTheRightAimsRight()
+	{
+		Play.Start();
+		MatchController m = Arcade();
+		Play.Do("wait 3", "mouse 480 475", "wait 1", "mouse 470 440", "mouse 460 388", "release", "wait 0.3");
+		Assert.True(m.ball.transform.position.x < m.player1.gameObject.transform.position.x);
+	}
+
+	[Fact]
 	public void ServiceChangesEveryTwoPointsThenEveryPointAndAWinIsRewarded()
 	{
 		Play.Start();
