@@ -91,9 +91,10 @@ public class Menu : MonoBehaviour
 	private void GoBack()
 	{
         // With an empty history, Back falls back to the main menu; if that is already active,
-        // SetActiveLayer ignores it.
+        // SetActiveLayer ignores it. During a slide, where SetActiveLayer drops the switch, nothing
+        // is popped.
         LayerBase prev = mainMenuLayer;
-        if(history.Count > 0)
+        if(history.Count > 0 && !inAnimation)
         {
             prev = history.Pop();
 	        Debug.Log("Remove layer from queue " + history.Count);

@@ -45,7 +45,14 @@ public class MenuTests
 	public void EscapeStepsBackThenAsksToExitAndYesQuits()
 	{
 		Play.Start();
-		Play.Do("tap arcade-button.png", "key escape");
+		Play.Do("tap arcade-button.png", "tap novice-difficulty.png", "tap china-flag.png");
+		// A second Escape during the slide back is dropped and keeps the history.
+		Input.PressKey(KeyCode.Escape);
+		Engine.Frame(1 / 60f);
+		Input.PressKey(KeyCode.Escape);
+		Play.Do("wait 0.5", "key escape");
+		Assert.True(Play.Shows("novice-difficulty.png"));
+		Play.Do("key escape");
 		Assert.False(Play.Shows("novice-difficulty.png"));
 		Assert.True(Play.Shows("arcade-button.png"));
 		Play.Do("key escape");
