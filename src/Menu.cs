@@ -367,9 +367,9 @@ public class Menu : MonoBehaviour
                 leagueLayer.hidden = true;
 				SetActiveLayer(leagueLayer, false);
 				// Removes the country screen pushed by the line above, so Back from the league
-				// returns to the screen before it. This relies on the switch not being dropped
-				// during a slide.
-				history.Pop();
+				// returns to the screen before it. A switch dropped during a slide pushed nothing.
+				if(activeLayer == leagueLayer)
+					history.Pop();
             }
 		};
 		selectOpponent.onBack += delegate() 
