@@ -31,17 +31,15 @@ public class SelectCountryLayer : LayerBase
         float buttonHeight = buttonInfo.frame.height;
         Debug.Log ( buttonWidth );
         int columns = 5;
-        // Integer division; with 12 flags rows is 2, so the last two flags fall in a third row the
-        // height fit does not count. Fewer than five flags gives rows 0 and a division by zero
-        // below.
-        int rows = flagSpriteFilenames.Length / columns;
+        // Rounded up, so a last partial row counts in the height fit and the centring.
+        int rows = (flagSpriteFilenames.Length + columns - 1) / columns;
         int row = 0;
         int column = 0;
         int count = 0;
         Debug.Log ( Screen.width );
         float padding = buttonWidth * (0.1f);
         float whidthForColumns = (Screen.width - (columns+1) * padding) / columns;
-        float heightForRows = (topY - backArrowInfo.sourceSize.y*0.25f - (rows+1)*padding) / rows;
+        float heightForRows = (Screen.height - topY - backArrowInfo.sourceSize.y*0.25f - (rows+1)*padding) / rows;
         // Scale shrinks the flags to fit both the column width and row height, and never enlarges
         // them past 1.
         float scale = Mathf.Min ( 1.0f, whidthForColumns / buttonWidth );

@@ -78,7 +78,12 @@ public class MenuTests
 		Play.Do("tap expert-difficulty.png", "tap ok-button.png");
 		Assert.Contains("Open store page com.example.pingpong.pro", Play.Said());
 
-		Play.Do("tap novice-difficulty.png", "tap china-flag.png");
+		Play.Do("tap novice-difficulty.png");
+		// The flags, five a row with the last row partial, are centred in the space below the label's top.
+		var flags = UIToolkit.listVisible().Where(v => v.name.EndsWith("-flag.png")).Select(v => v.rect).ToList();
+		float labelTop = UIToolkit.listVisible().First(v => v.name == "select-country-label.png").rect.y;
+		Assert.InRange(flags.Min(r => r.y) - labelTop - (Screen.height - flags.Max(r => r.y + r.height)), -10, 10);
+		Play.Do("tap china-flag.png");
 		Assert.True(Play.Shows("select-opponent-label.png"));
 		Play.Do("tap japan-flag.png", "wait 0.5");
 		Assert.Equal("MatchScene", Application.loadedLevelName);
