@@ -315,10 +315,9 @@ public class LeagueLayer : LayerBase
 		List<LeagueMemberDAO> members = league.CreateListSortedByRank ();
 
 		int columns = 2;
-		// Integer division: with an odd member count the last member lands in a third column (e.g.
-		// 7 members gives 3 per column, index 6 goes to column 2), and fewer than two members
-		// makes this zero, so the modulo below divides by zero.
-		int itemsPerColumn = members.Count / columns;
+		// Rounded up, so with an odd member count the second column holds one fewer (7 members
+		// give 4 and 3).
+		int itemsPerColumn = (members.Count + columns - 1) / columns;
 
 		float columnSpacing = 5;
 		float columnWidth = Screen.width * 0.5f - 2*columnSpacing;
