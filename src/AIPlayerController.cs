@@ -71,8 +71,8 @@ public class AIPlayerController : PlayerBase
 
 	public void SetDifficulty(PlayerInventory.Item difficulty)
 	{
-		// These defaults are overwritten by every case. Easy never sets spiny, so it keeps
-		// whatever the last level left, -6 only if none was set before.
+		// These defaults are overwritten by every case, except spiny, which easy keeps.
+		spiny = -6f;
 		float num = table.width * 0.4f;
 		kickRegion = new MinMaxRegion(new Vector3(-num, table.topY, table.length * 0.2f), new Vector3(num, table.topY, table.length * 0.45f));
 		heightRange = new MinMaxRange(2.4f, 3.2f);
@@ -199,6 +199,11 @@ public class AIPlayerController : PlayerBase
 		// Physics must be back on and one fixed step taken before the serve velocity is set.
 		ball.script.MakeKinematic(false);
 		yield return new WaitForFixedUpdate();
+		// Frames without a fixed step may have started more than one; the first to resume serves.
+		if (!isInServe)
+		{
+			yield break;
+		}
 
 		Vector3 result = kickRegion.RandomInRegion();
 		// kickRegion z is positive, so flip it onto the opponent's half.
@@ -227,6 +232,7 @@ public class AIPlayerController : PlayerBase
 			moveTime += Time.fixedDeltaTime * moveTimeMult;
 			if (moveTime >= 1f)
 			{
+				moveTime = 1f;
 				shouldMove = false;
 			}
 			// Smoothstep easing: 0.25 gives 0.156, 0.5 gives 0.5, so the player starts and stops

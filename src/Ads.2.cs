@@ -44,7 +44,7 @@ public partial class Ads : MonoBehaviour
 	void OnApplicationPause(bool paused)
 	{
         if(testBanner != null){
-			testBanner.Hide();
+			if(paused) testBanner.Hide(); else testBanner.Show();
 	}
 	}
 	

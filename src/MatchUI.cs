@@ -131,7 +131,7 @@ public class MatchUI : MonoBehaviour {
 		var player2ScoreLabelAnchorInfo = player2ScoreLabel.anchorInfo;
 		player2ScoreLabelAnchorInfo.ParentUIObject = avatar2;
 		player2ScoreLabel.anchorInfo = player2ScoreLabelAnchorInfo;
-		player2ScoreLabel.pixelsFromBottomLeft(margin, (int)(avatar1.width * 0.5f /UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Center);
+		player2ScoreLabel.pixelsFromBottomLeft(margin, (int)(avatar2.width * 0.5f /UI.scaleFactor), UIyAnchor.Top, UIxAnchor.Center);
 		
 		// Wider spacing applies from here on, for the pause menu buttons.
 		margin = 10;

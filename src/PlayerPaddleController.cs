@@ -399,14 +399,14 @@ public class PlayerPaddleController : PlayerBase {
 	}
 
     void FixedUpdate() {
-        // Cleared on pause so the paddle doesn't jump to a stale pointer after resume until a new
-        // touch or click.
+        // Cleared on pause so the paddle doesn't jump to a stale pointer after resume until a touch
+        // or a held mouse button.
         if(match.IsPaused == true) {
             madeFirstTouch = false;
             return;
         } 
 
-        if (Input.GetMouseButtonDown (0) || Input.touches.Length > 0) {
+        if (Input.GetMouseButton (0) || Input.touches.Length > 0) {
 			madeFirstTouch = true;
 		}
 		if(!madeFirstTouch) {
