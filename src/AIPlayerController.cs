@@ -9,7 +9,7 @@ public class AIPlayerController : PlayerBase
 
 	public Vector3 servePosition;
 
-	public AIPlayerController.PositionBounds positionBounds;
+	public PositionBounds positionBounds;
 
 	public Vector3 returnPosition;
 
@@ -19,15 +19,15 @@ public class AIPlayerController : PlayerBase
 
 	private float spiny = -6f;
 
-	private AIPlayerController.MinMaxRange xspinRange;
+	private MinMaxRange xspinRange;
 
-	private AIPlayerController.MinMaxRegion kickRegion;
+	private MinMaxRegion kickRegion;
 
-	private AIPlayerController.MinMaxRange heightRange;
+	private MinMaxRange heightRange;
 
-	private AIPlayerController.MinMaxRange speedRange;
+	private MinMaxRange speedRange;
 
-	private AIPlayerController.MinMaxRange predictSpin;
+	private MinMaxRange predictSpin;
 
 	public Vector3 startPos;
 
@@ -62,10 +62,10 @@ public class AIPlayerController : PlayerBase
 		float y = myTransform.position.y;
 		// The sign of z picks this player's half, so the bounds mirror for either side. With
 		// length 10 on the positive side, z runs from 1 to 12 and idle sits at 5.
-		float num = Mathf.Sign(myTransform.position.z);
-		positionBounds.min = new Vector3(-table.width * 1.5f, y, num * table.length * 0.1f);
-		positionBounds.max = new Vector3(table.width * 1.5f, y, num * table.length * 1.2f);
-		positionBounds.idlePos = new Vector3(0f, y, num * table.length * 0.5f);
+		float side = Mathf.Sign(myTransform.position.z);
+		positionBounds.min = new Vector3(-table.width * 1.5f, y, side * table.length * 0.1f);
+		positionBounds.max = new Vector3(table.width * 1.5f, y, side * table.length * 1.2f);
+		positionBounds.idlePos = new Vector3(0f, y, side * table.length * 0.5f);
 		idlePosition = positionBounds.idlePos;
 	}
 
@@ -73,8 +73,8 @@ public class AIPlayerController : PlayerBase
 	{
 		// These defaults are overwritten by every case, except spiny, which easy keeps.
 		spiny = -6f;
-		float num = table.width * 0.4f;
-		kickRegion = new MinMaxRegion(new Vector3(-num, table.topY, table.length * 0.2f), new Vector3(num, table.topY, table.length * 0.45f));
+		float halfWidth = table.width * 0.4f;
+		kickRegion = new MinMaxRegion(new Vector3(-halfWidth, table.topY, table.length * 0.2f), new Vector3(halfWidth, table.topY, table.length * 0.45f));
 		heightRange = new MinMaxRange(2.4f, 3.2f);
 		speedRange = new MinMaxRange(6.5f, 8f);
 		xspinRange = new MinMaxRange(0f, 0f);
@@ -89,18 +89,18 @@ public class AIPlayerController : PlayerBase
 			speedRange = new MinMaxRange(4.5f, 7.5f);
 			heightRange = new MinMaxRange(2.4f, 2.9f);
 			predictSpin = new MinMaxRange(0.3f, 0.7f);
-			num = table.width * 0.35f;
+			halfWidth = table.width * 0.35f;
 			xspinRange = new MinMaxRange(0f, 6f);
-			kickRegion = new MinMaxRegion(new Vector3(-num, table.topY, table.length * 0.1f), new Vector3(num, table.topY, table.length * 0.25f));
+			kickRegion = new MinMaxRegion(new Vector3(-halfWidth, table.topY, table.length * 0.1f), new Vector3(halfWidth, table.topY, table.length * 0.25f));
 			break;
 		case PlayerInventory.Item.MediumModeItem:
 			speed = 9f;
 			maxPaddleRotation = 30f;
 			speedRange = new MinMaxRange(5f, 8f);
 			heightRange = new MinMaxRange(2.2f, 2.7f);
-			num = table.width * 0.45f;
+			halfWidth = table.width * 0.45f;
 			xspinRange = new MinMaxRange(2f, 13f);
-			kickRegion = new MinMaxRegion(new Vector3(-num, table.topY, table.length * 0.15f), new Vector3(num, table.topY, table.length * 0.4f));
+			kickRegion = new MinMaxRegion(new Vector3(-halfWidth, table.topY, table.length * 0.15f), new Vector3(halfWidth, table.topY, table.length * 0.4f));
 			predictSpin = new MinMaxRange(0.5f, 0.9f);
 			spiny = -8f;
 			break;
@@ -109,8 +109,8 @@ public class AIPlayerController : PlayerBase
 			maxPaddleRotation = 20f;
 			speedRange = new MinMaxRange(6.25f, 9.8f);
 			heightRange = new MinMaxRange(2.55f, 3.5f);
-			num = table.width * 0.5f;
-			kickRegion = new MinMaxRegion(new Vector3(-num, table.topY, table.length * 0.15f), new Vector3(num, table.topY, table.length * 0.48f));
+			halfWidth = table.width * 0.5f;
+			kickRegion = new MinMaxRegion(new Vector3(-halfWidth, table.topY, table.length * 0.15f), new Vector3(halfWidth, table.topY, table.length * 0.48f));
 			predictSpin = new MinMaxRange(0.5f, 1f);
 			xspinRange = new MinMaxRange(7f, 16f);
 			spiny = -12.5f;
@@ -122,24 +122,17 @@ public class AIPlayerController : PlayerBase
 	{
 		// Blends the true apex and the apex that ignores sideways curve. A weight of 1 reads the
 		// spin perfectly, 0 ignores it.
-		float t = predictSpin.RandomInRange();
-		float num = Mathf.Clamp01(t);
-		Vector3 position = ball.script.highestPositionAfterRebound * num + ball.script.seemingHighestPositionAfterRebound * (1f - num);
-		Vector3 position2 = ball.script.landingPosition;
-		float num2 = position.z - position2.z;
-		float num3 = position.x - position2.x;
+		float spinWeight = Mathf.Clamp01(predictSpin.RandomInRange());
+		Vector3 apex = ball.script.highestPositionAfterRebound * spinWeight + ball.script.seemingHighestPositionAfterRebound * (1f - spinWeight);
+		Vector3 landing = ball.script.landingPosition;
+		float dz = apex.z - landing.z;
+		float dx = apex.x - landing.x;
 		// Stands on the landing-to-apex line, 20% to 110% of the way, so it can overshoot the
 		// apex.
-		float num4 = UnityEngine.Random.Range(0.2f, 1.1f);
-		returnPosition.z = position2.z + num2 * num4;
-		returnPosition.x = position2.x + num3 * num4;
+		float fraction = UnityEngine.Random.Range(0.2f, 1.1f);
+		returnPosition.z = landing.z + dz * fraction;
+		returnPosition.x = landing.x + dx * fraction;
 		returnPosition.y = myTransform.position.y;
-		Vector3 position3 = myTransform.position;
-		Vector3 vector = returnPosition;
-		float num6 = Vector3.Distance(position3, vector);
-		float num7 = (ball.script.highestPositionAfterRebound.z - ball.transform.position.z) / ball.gameObject.GetComponent<Rigidbody>().velocity.z;
-		float num8 = Mathf.Abs(num7);
-		float num9 = num6 / num8;
 		MoveTo(returnPosition, speedRange.RandomInRange());
 	}
 
@@ -205,17 +198,17 @@ public class AIPlayerController : PlayerBase
 			yield break;
 		}
 
-		Vector3 result = kickRegion.RandomInRegion();
+		Vector3 target = kickRegion.RandomInRegion();
 		// kickRegion z is positive, so flip it onto the opponent's half.
-		result.z = -Mathf.Sign(myTransform.position.z) * result.z;
+		target.z = -Mathf.Sign(myTransform.position.z) * target.z;
 
 		// Sideways spin has the opposite sign to the target x. The whole spin is halved for
 		// serves.
-		float num = -Mathf.Sign(result.x) * xspinRange.RandomInRange();
+		float xSpin = -Mathf.Sign(target.x) * xspinRange.RandomInRange();
 
-		Vector3 spin = new Vector3(num, spiny, 0f);
+		Vector3 spin = new Vector3(xSpin, spiny, 0f);
 		float height = 3f;
-		ServeBall(result, height, spin * 0.5f);
+		ServeBall(target, height, spin * 0.5f);
 		inactivityTimeout = 0.5f;
 		isInServe = false;
 	}
@@ -246,21 +239,21 @@ public class AIPlayerController : PlayerBase
 	{
 		if (inactivityTimeout > 0f) return;
 
-		if (colider.gameObject.name != "Ball" || isInServe || !match.isBallInGame || !match.ballHitOpponentSide || (match.activePlayer != null && match.activePlayer.gameObject != base.gameObject)) return;
+		if (colider.gameObject.name != "Ball" || isInServe || !match.isBallInGame || !match.ballHitOpponentSide || (match.activePlayer != null && match.activePlayer.gameObject != gameObject)) return;
 
-		Vector3 result = kickRegion.RandomInRegion();
-		result.z = -Mathf.Sign(myTransform.position.z) * result.z;
+		Vector3 target = kickRegion.RandomInRegion();
+		target.z = -Mathf.Sign(myTransform.position.z) * target.z;
 
-		float num = heightRange.RandomInRange();
-		float num4 = 0f;
+		float height = heightRange.RandomInRange();
+		float xSpin = 0f;
 		// Sideways spin only for targets within a quarter table length of the centre line.
-		if (Mathf.Abs(result.z) < 0.25f * table.length)
+		if (Mathf.Abs(target.z) < 0.25f * table.length)
 		{
-			num4 = -Mathf.Sign(result.x) * xspinRange.RandomInRange();
+			xSpin = -Mathf.Sign(target.x) * xspinRange.RandomInRange();
 		}
-		Vector3 spin = new Vector3(num4, spiny, 0f);
+		Vector3 spin = new Vector3(xSpin, spiny, 0f);
 
-		KickBall(result, num, spin);
+		KickBall(target, height, spin);
 		ball.script.ShowMarker(ball.script.landingPosition);
 		inactivityTimeout = 0.5f;
 		idlePosition = positionBounds.idlePos;

@@ -78,16 +78,16 @@ public class BallController : MonoBehaviour
 
 	protected Vector3 PositionAfterRebound(Vector3 reboundVelocity, Vector3 reboundPosition)
 	{
-		float y = reboundVelocity.y;
+		float vy = reboundVelocity.y;
 		// Effective gravity includes vertical spin, matching the spin force added in FixedUpdate.
-		float num = Physics.gravity.y + spin.y;
+		float gravity = Physics.gravity.y + spin.y;
 		// Time to apex, 0 if already falling. Example: vy 4, g -10 gives 0.4 s and a rise of 0.8.
-		float num2 = Mathf.Max(y / -num, 0f);
-		float y2 = num * (num2 * num2) / 2f + y * num2;
-		Vector3 b = reboundPosition + new Vector3(reboundVelocity.x * num2, 0f, reboundVelocity.z * num2);
-		// y is the rise above the bounce point, not an absolute height.
-		b.y = y2;
-		return b;
+		float timeToApex = Mathf.Max(vy / -gravity, 0f);
+		float rise = gravity * (timeToApex * timeToApex) / 2f + vy * timeToApex;
+		Vector3 apex = reboundPosition + new Vector3(reboundVelocity.x * timeToApex, 0f, reboundVelocity.z * timeToApex);
+		// apex.y is the rise above the bounce point, not an absolute height.
+		apex.y = rise;
+		return apex;
 	}
 
 	protected void SetHighestPositionAfterRebound(Vector3 reboundVelocity, Vector3 reboundPosition)
@@ -105,52 +105,51 @@ public class BallController : MonoBehaviour
 	{
 		isServe = true;
 		this.spin = spin;
-		float num = maxHeight;
 		Vector3 position = myTransform.position;
-		float num2 = Physics.gravity.y + spin.y;
+		float gravity = Physics.gravity.y + spin.y;
 		// Upward speed needed off the bounce to peak at maxHeight. Bounciness must be above zero
 		// for the next line.
-		float num3 = Mathf.Sqrt(-2f * num2 * num);
-		float num4 = -num3 / GetComponent<Collider>().material.bounciness;
-		float num5 = position.y - table.topY;
+		float reboundVy = Mathf.Sqrt(-2f * gravity * maxHeight);
+		float vy = -reboundVy / GetComponent<Collider>().material.bounciness;
+		float height = position.y - table.topY;
 		// Time to drop from launch height to the table while reaching the required impact speed;
 		// the next line works back to the launch vertical speed.
-		float num6 = (-num4 - Mathf.Sqrt(num4 * num4 + 2f * num2 * num5)) / -num2;
-		num4 -= num2 * num6;
+		float fallTime = (-vy - Mathf.Sqrt(vy * vy + 2f * gravity * height)) / -gravity;
+		vy -= gravity * fallTime;
 		// Total time is the first fall plus the full bounce arc.
-		float num7 = -2f * num3 / num2;
-		float num8 = num6 + num7;
-		float num9 = pointOnTable.x - position.x;
-		float num10 = pointOnTable.z - position.z;
+		float bounceTime = -2f * reboundVy / gravity;
+		float flightTime = fallTime + bounceTime;
+		float dx = pointOnTable.x - position.x;
+		float dz = pointOnTable.z - position.z;
 		// Offsets the sideways spin acceleration so x = v·t + a·t²/2 still ends at the target.
-		float y = num9 / num8 - spin.x * num8 / 2f;
-		Vector3 vector = new Vector3(y, num4, num10 / num8);
-		myRigidbody.velocity = vector;
-		myRigidbody.angularVelocity = Vector3.Cross(vector, spin * 300f);
-		float num11 = spin.x * num8 + vector.x;
+		float vx = dx / flightTime - spin.x * flightTime / 2f;
+		Vector3 velocity = new Vector3(vx, vy, dz / flightTime);
+		myRigidbody.velocity = velocity;
+		myRigidbody.angularVelocity = Vector3.Cross(velocity, spin * 300f);
+		float landingVx = spin.x * flightTime + velocity.x;
 		myLandingPosition = pointOnTable;
-		SetHighestPositionAfterRebound(new Vector3(num11, num3 * GetComponent<Collider>().material.bounciness, vector.z), myLandingPosition);
+		SetHighestPositionAfterRebound(new Vector3(landingVx, reboundVy * GetComponent<Collider>().material.bounciness, velocity.z), myLandingPosition);
 		// The seeming apex ignores sideways curve, using the launch x speed.
-		seemingHighestPositionAfterRebound = PositionAfterRebound(new Vector3(y, num3 * GetComponent<Collider>().material.bounciness, vector.z), myLandingPosition);
+		seemingHighestPositionAfterRebound = PositionAfterRebound(new Vector3(vx, reboundVy * GetComponent<Collider>().material.bounciness, velocity.z), myLandingPosition);
 	}
 
 	public void KickBall(Vector3 pointOnTable, float hm)
 	{
 		isServe = false;
 		Vector3 position = myTransform.position;
-		float num = position.y - table.topY;
-		float num2 = Physics.gravity.y;
-		float num3 = -2f * num2 * (hm - num);
+		float height = position.y - table.topY;
+		float gravity = Physics.gravity.y;
+		float vySquared = -2f * gravity * (hm - height);
 		// A target apex below the ball's height gives a downward launch speed.
-		float num4 = (num3 > 0f) ? Mathf.Sqrt(num3) : (-Mathf.Sqrt(-num3));
+		float vy = (vySquared > 0f) ? Mathf.Sqrt(vySquared) : (-Mathf.Sqrt(-vySquared));
 		// Positive root of height + v·t + g·t²/2 = 0, the time to reach the table top.
-		float num5 = (-num4 - Mathf.Sqrt(num4 * num4 - 2f * num2 * num)) / num2;
-		float num6 = pointOnTable.x - position.x;
-		float num7 = pointOnTable.z - position.z;
-		Vector3 vector = new Vector3(num6 / num5, num4, num7 / num5);
-		myRigidbody.velocity = vector;
+		float flightTime = (-vy - Mathf.Sqrt(vy * vy - 2f * gravity * height)) / gravity;
+		float dx = pointOnTable.x - position.x;
+		float dz = pointOnTable.z - position.z;
+		Vector3 velocity = new Vector3(dx / flightTime, vy, dz / flightTime);
+		myRigidbody.velocity = velocity;
 		myLandingPosition = pointOnTable;
-		SetHighestPositionAfterRebound(new Vector3(vector.x, num4 * GetComponent<Collider>().material.bounciness, vector.z), myLandingPosition);
+		SetHighestPositionAfterRebound(new Vector3(velocity.x, vy * GetComponent<Collider>().material.bounciness, velocity.z), myLandingPosition);
 	}
 
 	public void KickBallNetHeight(Vector3 pointOnTable, float hn)
@@ -164,37 +163,36 @@ public class BallController : MonoBehaviour
 		this.spin = spin;
 		Vector3 position = myTransform.position;
 		pointOnTable.y = table.topY;
-		Vector3 vector = pointOnTable - position;
-		Vector3 lhs = vector.normalized;
-		float magnitude = vector.magnitude;
-		float num = position.z;
-		float magnitude2 = (lhs * num).magnitude;
-		float num2 = position.y - table.topY;
-		float num3 = 0f;
+		Vector3 toTarget = pointOnTable - position;
+		Vector3 direction = toTarget.normalized;
+		float distance = toTarget.magnitude;
+		float netDistance = (direction * position.z).magnitude;
+		float height = position.y - table.topY;
+		float targetHeight = 0f;
 		// Ratio of the ball's distance from z = 0 to the straight-line distance to the target.
-		float num4 = magnitude2 / magnitude;
-		float num5 = Physics.gravity.y + spin.y;
-		float num6 = (2f * (hn - num2) - 2f * num4 * (num3 - num2)) / (num5 * num4 * (num4 - 1f));
+		float netRatio = netDistance / distance;
+		float gravity = Physics.gravity.y + spin.y;
+		float flightTimeSquared = (2f * (hn - height) - 2f * netRatio * (targetHeight - height)) / (gravity * netRatio * (netRatio - 1f));
 		// Negative means no flight time passes height hn there, so it falls back to a plain kick
 		// with hn as the apex.
-		if (num6 < 0f)
+		if (flightTimeSquared < 0f)
 		{
 			KickBall(pointOnTable, hn);
 			return;
 		}
-		float num7 = Mathf.Sqrt(num6);
-		// Vertical speed that brings the ball to table height after sqrt(num6) seconds.
-		float y = (2f * (num3 - num2) - num5 * num6) / (2f * num7);
-		float num8 = pointOnTable.x - position.x;
-		float num9 = pointOnTable.z - position.z;
-		float y2 = num8 / num7 - spin.x * num7 / 2f;
-		Vector3 vector2 = new Vector3(y2, y, num9 / num7);
-		myRigidbody.velocity = vector2;
-		myRigidbody.angularVelocity = Vector3.Cross(vector2, spin * 300f);
-		float num10 = spin.x * num7 + vector2.x;
+		float flightTime = Mathf.Sqrt(flightTimeSquared);
+		// Vertical speed that brings the ball to table height after flightTime seconds.
+		float vy = (2f * (targetHeight - height) - gravity * flightTimeSquared) / (2f * flightTime);
+		float dx = pointOnTable.x - position.x;
+		float dz = pointOnTable.z - position.z;
+		float vx = dx / flightTime - spin.x * flightTime / 2f;
+		Vector3 velocity = new Vector3(vx, vy, dz / flightTime);
+		myRigidbody.velocity = velocity;
+		myRigidbody.angularVelocity = Vector3.Cross(velocity, spin * 300f);
+		float landingVx = spin.x * flightTime + velocity.x;
 		myLandingPosition = pointOnTable;
-		SetHighestPositionAfterRebound(new Vector3(num10, y * GetComponent<Collider>().material.bounciness, vector2.z), myLandingPosition);
-		seemingHighestPositionAfterRebound = PositionAfterRebound(new Vector3(y2, y * GetComponent<Collider>().material.bounciness, vector2.z), myLandingPosition);
+		SetHighestPositionAfterRebound(new Vector3(landingVx, vy * GetComponent<Collider>().material.bounciness, velocity.z), myLandingPosition);
+		seemingHighestPositionAfterRebound = PositionAfterRebound(new Vector3(vx, vy * GetComponent<Collider>().material.bounciness, velocity.z), myLandingPosition);
 	}
 
 	public void HideMarker()
