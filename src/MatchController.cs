@@ -35,8 +35,8 @@ public class MatchController : MonoBehaviour
 
 	public Score score;
 
-	public AndroidJavaClass MJC;
-	public AndroidJavaObject MJO;
+	public AndroidJavaClass unityPlayerClass;
+	public AndroidJavaObject currentActivity;
 
 	public static MatchParameters InitParameters {
 		get {
@@ -305,7 +305,7 @@ public class MatchController : MonoBehaviour
 	
 	void Start()
 	{
-        this.MShowsss();
+        this.ShowAdmobs();
 
 		var s = PlayerSettings.instance;
 		canShowTutorial = !s.Model.shownTutorial;
@@ -499,7 +499,7 @@ public class MatchController : MonoBehaviour
 
 	void OnGameWon() {
 		Debug.Log("OnGameWon");
-		this.MShowsss();
+		this.ShowAdmobs();
 		gameComplete = true;
 		if (InitParameters.gameMode == GameMode.GameModeTournament) {
 			TournamentController.instance.ReportHumanScore(score.player1Score, score.player2Score);
@@ -576,7 +576,7 @@ public class MatchController : MonoBehaviour
 				endRank = settings.RankProgress();
 			}
 
-            ui.ShowSccessDialog(winMessage, addScore, gainedCoins, startRank, endRank, () => {
+            ui.ShowSuccessDialog(winMessage, addScore, gainedCoins, startRank, endRank, () => {
 				OnGameWonComplete();
 			});
 
@@ -603,12 +603,12 @@ public class MatchController : MonoBehaviour
     /// Asks the current Android activity to run its ShowAdmobs method. It is called at match start
     /// and again when the game is won.
     /// </summary>
-    public void MShowsss()
+    public void ShowAdmobs()
     {
-        MJC = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        MJO = MJC.GetStatic<AndroidJavaObject>("currentActivity");
-        if (MJO != null) {
-            MJO.Call("ShowAdmobs");
+        unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
+        if (currentActivity != null) {
+            currentActivity.Call("ShowAdmobs");
         }
     }
     #endregion

@@ -299,7 +299,7 @@ public class MatchUI : MonoBehaviour {
 		StartCoroutine(doShowTutorial());
 	}
 
-	public void ShowSccessDialog(string mainText, int score, int coins, float startValue, float endValue, OnCompleteDelegate onComplete)
+	public void ShowSuccessDialog(string mainText, int score, int coins, float startValue, float endValue, OnCompleteDelegate onComplete)
 	{
 		successDialog.SetMainText(mainText);
 		successDialog.SetScore(score);
