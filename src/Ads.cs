@@ -67,10 +67,10 @@ public partial class Ads : MonoBehaviour
 		}
 		Debug.Log("Hide banner");
 		showBanner = false;
-		if(testBanner != null)
+		if(banner != null)
 		{
-			testBanner.Hide();
-			testBanner = null;   
+			banner.Hide();
+			banner = null;   
 		}
 		adsShown = false;
 	}

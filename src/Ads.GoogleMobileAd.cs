@@ -9,7 +9,7 @@ enum AdType
 
 public partial class Ads : MonoBehaviour 
 {
-	private GoogleMobileAdBanner testBanner = null;
+	private GoogleMobileAdBanner banner = null;
 	private AdType delayedAdType = AdType.AdTypeNone;
 	private bool showBanner = false;
 	
@@ -27,31 +27,31 @@ public partial class Ads : MonoBehaviour
 	{
 		#if UNITY_ANDROID
 		string adUnitId = ConfigBase.instance.admobBanner;
-		testBanner = GoogleMobileAdBanner.CreateWithView(adUnitId, GADBannerSize.SMART_BANNER, true);
+		banner = GoogleMobileAdBanner.CreateWithView(adUnitId, GADBannerSize.SMART_BANNER, true);
 		Vector2 position = new Vector2(0, 100);
-		testBanner = testBanner.SetPositionWithinBounds(position.x, position.y, Screen.width - 8, Screen.height - 8);
-		testBanner.Show();
+		banner = banner.SetPositionWithinBounds(position.x, position.y, Screen.width - 8, Screen.height - 8);
+		banner.Show();
 	    #endif
 	}
 	
 	void OnDestroy()
 	{
-        if(testBanner != null){
-			testBanner.Hide();
+        if(banner != null){
+			banner.Hide();
 	    }
 	}
 	
 	void OnApplicationPause(bool paused)
 	{
-        if(testBanner != null){
-			if(paused) testBanner.Hide(); else testBanner.Show();
+        if(banner != null){
+			if(paused) banner.Hide(); else banner.Show();
 	}
 	}
 	
 	public void HideLastBanner()
 	{
-        if(testBanner != null){
-			testBanner.Hide();
+        if(banner != null){
+			banner.Hide();
 		}
 	}
 	
