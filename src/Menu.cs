@@ -238,7 +238,7 @@ public class Menu : MonoBehaviour
                 }
                 else if(dialogLayer.tag == BuyDialogTag){
                     // data holds the tournament type stored by ShowTournamentDialog.
-                    BuyTournament((int)dialogLayer.data);
+                    BuyTournament(dialogLayer.data);
                     GoBack();
                 }
                 else if(dialogLayer.tag == BuyProDialog){

@@ -152,8 +152,7 @@ public class PlayerPaddleController : PlayerBase {
         // Shot depth is chosen between 0.15 and 0.50 of table length.
         targetArea = new Area(new Vector2(-targetAreaMargin, table.length * 0.15f), new Vector2(targetAreaMargin * 2f, table.length * 0.35f));
 
-		float tableHeight = table.topY;
-		tableHeight = myTransform.position.y;
+		float tableHeight = myTransform.position.y;
 
         tableCenterZ = table.transform.position.z;
         tablePlane = new Plane(Vector3.up, new Vector3(0.0f, tableHeight, 0.0f));
@@ -216,7 +215,6 @@ public class PlayerPaddleController : PlayerBase {
         int oppositeSign = -sign;
 
 		Vector3 ballPosition = ball.transform.position;
-        float tableHeight = table.topY;
         Vector3 positionOnTable = new Vector3(0, 2.2f, 0.25f * table.length * oppositeSign);
         Vector3 spin = Vector3.zero;
 
@@ -257,8 +255,6 @@ public class PlayerPaddleController : PlayerBase {
 		float leftMarginX = -table.width * 0.5f;
 		float rightMarginX = -leftMarginX;
 		float outOfTableMargin = table.width * 0.35f;
-
-        float rightHitRatio = speed.x / speedRange.max.x;
 
 		float distanceFromTable = Vector3.Distance(ball.script.highestPositionAfterRebound, ball.transform.position);
 		Debug.Log("distance from " + distanceFromTable);

@@ -70,12 +70,10 @@ public class TournamentLayer : LayerBase
 		// the back arrow height. Each participant gets y / Count of it, so an empty round 0 would
 		// divide by zero.
 		float y = Screen.height - matchBarHeight - 2.0f * ytOffset - backInfo.sourceSize.y;
-		float h = (float)y/participants.Count;
+		float h = y/participants.Count;
 		// Goes 75% towards the middle, 25% to edge
 		
 		float smallFlagHeight = h * 0.75f;
-		// Not read anywhere below.
-		float smallFlagOffsetY = h - smallFlagHeight;
 		
 		// just use the first to get the proportions
 		UITextureInfo flagInfo = fonts.textureInfoForFilename("flag-panel.png");
@@ -389,7 +387,6 @@ public class TournamentLayer : LayerBase
 	string NameForRanking()
 	{
 		TournamentController tournament = TournamentController.instance;
-		int round = tournament.CurrentRound();
 		LeagueMemberDAO me = tournament.humanPlayer();
 		
 		if ( me.wins == 0)
