@@ -8,7 +8,7 @@ public class ProTests
 		return GameObject.Find("Menu").GetComponent<Menu>();
 	}
 
-	// Job 11 (issue 5): the billing stand-in answers unpaid, so Upgrade and Restore leave Pro off;
+	// The billing stand-in answers unpaid, so Upgrade and Restore leave Pro off;
 	// once a test makes it pay, Upgrade (and on another start Restore) turns Pro on, hides the
 	// banner and loads the menu again.
 	[Fact]
@@ -36,7 +36,7 @@ public class ProTests
 		Assert.False(Ads.instance.adsShown);
 	}
 
-	// Job 14: the banner shows on the menu, hides on the league screen and comes back on leaving
+	// The banner shows on the menu, hides on the league screen and comes back on leaving
 	// it; a promoted user gets none.
 	[Fact]
 	public void BannerForFreeUsersOnlyAndNotOnLeagueScreen()

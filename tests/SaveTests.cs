@@ -2,7 +2,7 @@ using Xunit;
 
 public class SaveTests
 {
-	// Job 13 (issue 6): what one start saves through ProtoIO the next start on the same folder
+	// What one start saves through ProtoIO the next start on the same folder
 	// reads back: coins, score, tutorial flags, an owned tournament, a bought in-app, the league
 	// and the tournament; the tournament screen shows the same coins.
 	[Fact]
