@@ -152,10 +152,10 @@ public class PlayerPaddleController : PlayerBase {
         // Shot depth is chosen between 0.15 and 0.50 of table length.
         targetArea = new Area(new Vector2(-targetAreaMargin, table.length * 0.15f), new Vector2(targetAreaMargin * 2f, table.length * 0.35f));
 
-		float tableHeight = myTransform.position.y;
+		float paddleHeight = myTransform.position.y;
 
         tableCenterZ = table.transform.position.z;
-        tablePlane = new Plane(Vector3.up, new Vector3(0.0f, tableHeight, 0.0f));
+        tablePlane = new Plane(Vector3.up, new Vector3(0.0f, paddleHeight, 0.0f));
 
         prevMyPosition = myTransform.position;
         prevBallPosition = ball.transform.position;
